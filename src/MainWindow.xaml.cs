@@ -264,11 +264,9 @@ namespace Target2Stress
             string cmdLine = Environment.CommandLine;
             try
             {
-                // Skips ".exe" plus the one character after it, the closing quote or the
-                // separating space. For "\"C:\\t\\Stress2Apps.exe\" T1" the remainder is "T1"
-                // after Trim.
-                int index = cmdLine.IndexOf(".exe") + 5;
-                string sArguments = cmdLine.Substring(index).Trim();
+                // Skips the program name as the runtime splits it, with or without ".exe" or
+                // quotes. For "\"C:\\t\\Stress2Apps.exe\" T1" the remainder is "T1".
+                string sArguments = String.Join(" ", Environment.GetCommandLineArgs().Skip(1)).Trim();
                 if (sArguments.Length > 0)
                 {
                     String[] cmdLineArgs = sArguments.Split(' ');
@@ -369,6 +367,9 @@ namespace Target2Stress
 
             sprbCustomValues.IsEnabled = false;
             sprbHAFile.IsEnabled = false;
+            // Unchecked so that picking a heap mode again raises its Checked handler.
+            rbCustomValues.IsChecked = false;
+            rbHAFile.IsChecked = false;
 
             //No target selected.. Disable the config settings
             if (cboTargets.SelectedItem != null)
@@ -452,7 +453,7 @@ namespace Target2Stress
             sprbCustomValues.IsEnabled = false;
         }
 
-        //Returns true is 1 or more agents fails to install.. false otherwise
+        //Returns true is 1 or more agents fails to install or cannot be checked.. false otherwise
         public bool checkAndInstallAllAgents(uint nCALID)
         {
             // installed is passed by ref and reused for each agent, so each IsFeatureInstalled
@@ -479,8 +480,13 @@ namespace Target2Stress
                         else
                             logMessageHandler("Agent: " + sArrAgentNames[i] + " installed successfully.");
                     }
-                    else
+                    else if (retCode == 0)
                         logMessageHandler("Agent: " + sArrAgentNames[i] + " already present in the target.");
+                    else
+                    {
+                        logMessageHandler("Error during checkAndInstallAgent for Agent: " + sArrAgentNames[i] + ". Error code: " + retCode);
+                        bAgentInstallFailure = true;
+                    }
                 }
             }
             catch (Exception e)
@@ -496,22 +502,22 @@ namespace Target2Stress
         //
         private void btnStartStressApps_Click(object sender, RoutedEventArgs e)
         {
-            //Read Configuration
-            StressCPU stressCPU = processStressCPUConfigDetails();
-            StressFS stressFS = processStressFSConfigDetails();
-            StressHeap stressHeap = processStressHeapConfigDetails();
-            MonkeyTest mnkTestTest = processMonkeyTestConfigDetails();
-
-
-            logMessageHandler("----- New Run of Stress Apps -----");
-
-            //Find CAL ID of selected target from GetConnectedTarget Ids
-            uint nCALID = 0;
-            // Returns 0 when nothing is selected or no entry matches.
-            nCALID = getCALIDForSelectedTarget();
-
             try
             {
+                //Read Configuration
+                StressCPU stressCPU = processStressCPUConfigDetails();
+                StressFS stressFS = processStressFSConfigDetails();
+                StressHeap stressHeap = processStressHeapConfigDetails();
+                MonkeyTest mnkTestTest = processMonkeyTestConfigDetails();
+
+
+                logMessageHandler("----- New Run of Stress Apps -----");
+
+                //Find CAL ID of selected target from GetConnectedTarget Ids
+                uint nCALID = 0;
+                // Returns 0 when nothing is selected or no entry matches.
+                nCALID = getCALIDForSelectedTarget();
+
                 if (MessageBox.Show("Do you want agents to be installed to the target if not already present?", "Info", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                 {
                     //Check & Install Agents
