@@ -395,13 +395,13 @@ namespace Target2Stress
             chklviStressCPU.IsChecked = false;
         }
 
-        private void CheckBox_Checked(object sender, RoutedEventArgs e)
+        private void chkStressFS_Checked(object sender, RoutedEventArgs e)
         {
             spStressFS.IsEnabled = true;
             chklviStressFS.IsChecked = true;
         }
 
-        private void CheckBox_Unchecked(object sender, RoutedEventArgs e)
+        private void chkStressFS_Unchecked(object sender, RoutedEventArgs e)
         {
             spStressFS.IsEnabled = false;
             chklviStressFS.IsChecked = false;
