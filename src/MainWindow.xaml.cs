@@ -196,13 +196,13 @@ namespace Target2Stress
                     for (int i = 0, total = ids.Length; i < total; i++)
                     {
                         // By setting the length to 0, the library will set the length to the required length
-                        uint length2 = 0;
+                        uint requiredLength = 0;
                         ptr = (System.IntPtr)0;
                         // Same two-call pattern: a null buffer with length 0 returns the needed
-                        // length in length2, which sizes the name buffer.
-                        CalFunctions.GetTargetName((uint)ids[i], ptr, ref length2);
+                        // length in requiredLength, which sizes the name buffer.
+                        CalFunctions.GetTargetName((uint)ids[i], ptr, ref requiredLength);
                         // Create a character array with the correct size
-                        char[] name = new char[length2];
+                        char[] name = new char[requiredLength];
                         // Create a pointer to unmanaged memory with the correct size
                         length = 0;
                         // Marshal.SizeOf on a char gives its unmanaged size, so the buffer holds
@@ -210,7 +210,7 @@ namespace Target2Stress
                         length = Marshal.SizeOf(name[0]) * name.Length;
                         ptr = Marshal.AllocHGlobal(length);
                         // Retrieve the name
-                        CalFunctions.GetTargetName((uint)ids[i], ptr, ref length2);
+                        CalFunctions.GetTargetName((uint)ids[i], ptr, ref requiredLength);
                         // Copy the data from unmanaged memory to a managed array
                         for (int j = 0; j < length; j++)
                         {
@@ -222,17 +222,17 @@ namespace Target2Stress
                         Marshal.FreeHGlobal(ptr);
 
                         // By setting the length to 0, the library will set the length to the required length
-                        length2 = 0;
+                        requiredLength = 0;
                         ptr = (IntPtr)0;
-                        CalFunctions.GetTargetUniqueIdentifier((uint)ids[i], ptr, ref length2);
+                        CalFunctions.GetTargetUniqueIdentifier((uint)ids[i], ptr, ref requiredLength);
                         // Create a character array with the correct size
-                        char[] id = new char[length2];
+                        char[] id = new char[requiredLength];
                         // Create a pointer to unmanaged memory with the correct size
                         length = 0;
                         length = Marshal.SizeOf(id[0]) * id.Length;
                         ptr = Marshal.AllocHGlobal(length);
                         // Retrieve the unique identifier
-                        CalFunctions.GetTargetUniqueIdentifier((uint)ids[i], ptr, ref length2);
+                        CalFunctions.GetTargetUniqueIdentifier((uint)ids[i], ptr, ref requiredLength);
 
                         // Copy the data from unmanaged memory to a managed array
                         for (int j = 0; j < length; j++)
@@ -508,7 +508,7 @@ namespace Target2Stress
                 StressCPU stressCPU = processStressCPUConfigDetails();
                 StressFS stressFS = processStressFSConfigDetails();
                 StressHeap stressHeap = processStressHeapConfigDetails();
-                MonkeyTest mnkTestTest = processMonkeyTestConfigDetails();
+                MonkeyTest monkeyTest = processMonkeyTestConfigDetails();
 
 
                 logMessageHandler("----- New Run of Stress Apps -----");
@@ -594,13 +594,13 @@ namespace Target2Stress
 
                         //Start Monkey Test if selected
                         //<operationType> <applicationClsid> <duration> <useRandomButtonStart>
-                        if (mnkTestTest != null)
+                        if (monkeyTest != null)
                         {
                             retCode = 0;
                             retCode = CalFunctions.StopApplet(nCALID, nArrClassIds[0]);
                             // The duration is held in seconds and sent in milliseconds. For
                             // example, 2 minutes is 120 s, which is sent as 120000.
-                            configXml = "1 " + mnkTestTest.getClassId() + " " + (mnkTestTest.getDuration() * c_iMilliSecConversion) + " 1";
+                            configXml = "1 " + monkeyTest.getClassId() + " " + (monkeyTest.getDuration() * c_iMilliSecConversion) + " 1";
                             retCode = CalFunctions.StartApplet(nCALID, nArrClassIds[0], configXml, 0/*Deploy Args = 0*/ );
                             if (retCode != 0)
                                 logMessageHandler("Error: " + retCode + " while starting Monkey Test applet: " + nArrClassIds[0]);
@@ -625,28 +625,28 @@ namespace Target2Stress
         //
         public StressCPU processStressCPUConfigDetails()
         {
-            StressCPU sCPU = null;
+            StressCPU stressCPU = null;
             // IsChecked is bool?, so comparing with true treats an indeterminate null state as
             // unchecked.
             if (chkStressCPU.IsChecked == true)
             {
-                sCPU = new StressCPU();
+                stressCPU = new StressCPU();
                 string sStressCPUPercentage = txtCPUStressPercent.Text;
                 
                 // An empty box keeps whatever default StressCPU sets. Non-numeric text throws from
                 // Convert.ToInt32.
                 if (sStressCPUPercentage.Length > 0)
-                    sCPU.setStressCPUPercentage(Convert.ToInt32(sStressCPUPercentage));
+                    stressCPU.setStressCPUPercentage(Convert.ToInt32(sStressCPUPercentage));
             }
-            return sCPU;
+            return stressCPU;
         }
 
         public StressFS processStressFSConfigDetails()
         {
-            StressFS sFS = null;
+            StressFS stressFS = null;
             if (chkStressFS.IsChecked == true)
             {
-                sFS = new StressFS();
+                stressFS = new StressFS();
                 string sMaxFree/*MBs*/ = txtStressFSMaxFree.Text;
                 string sSimFSSize/*MBs*/ = txtStressFSSimFSSize.Text;
                 bool? clean = chkStressFSCleanUp.IsChecked;
@@ -656,35 +656,36 @@ namespace Target2Stress
 
                 // Convert.ToInt64 throws on empty or non-numeric text, so both MB fields must hold
                 // numbers when file stress is checked.
-                sFS.setValues(Convert.ToInt64(sMaxFree), bCleanUp, Convert.ToInt64(sSimFSSize));
+                stressFS.setValues(Convert.ToInt64(sMaxFree), bCleanUp, Convert.ToInt64(sSimFSSize));
             }
-            return sFS;
+            return stressFS;
         }
 
         public StressHeap processStressHeapConfigDetails()
         {
-            StressHeap sHeap = null;
+            StressHeap stressHeap = null;
             if (chkStressHeap.IsChecked == true)
             {
                 if (rbCustomValues.IsChecked == true)
                 {
-                    sHeap = new StressHeap();
+                    stressHeap = new StressHeap();
                     
-                    sHeap.setCustomValues(Convert.ToInt64(txtStressHeapLrgBlkSize.Text),//First is Largest Block... Second is smallest block!
-                                          Convert.ToInt64(txtStressHeapSmlBlkSize.Text),
-                                          Convert.ToInt64(txtStressHeapFree.Text));
+                    stressHeap.setCustomValues(Convert.ToInt64(txtStressHeapLrgBlkSize.Text),//First is Largest Block... Second is smallest block!
+                                               Convert.ToInt64(txtStressHeapSmlBlkSize.Text),
+                                               Convert.ToInt64(txtStressHeapFree.Text));
                 }
                 else if (rbHAFile.IsChecked == true)
                 {
-                    // An empty path leaves sHeap null, so heap stress is not started for this run.
+                    // An empty path leaves stressHeap null, so heap stress is not started for
+                    // this run.
                     if (txtFilePath.Text.Length > 0)
                     {
-                        sHeap = new StressHeap();
-                        sHeap.setHAFileName(txtFilePath.Text);
+                        stressHeap = new StressHeap();
+                        stressHeap.setHAFileName(txtFilePath.Text);
                     }
                 }
             }
-            return sHeap;
+            return stressHeap;
         }
 
         public MonkeyTest processMonkeyTestConfigDetails()
@@ -696,14 +697,14 @@ namespace Target2Stress
 
                 // Index 0 (Seconds) is the XAML default, so any other index keeps the 1-second
                 // factor.
-                long nDuration = 1;//Seconds selected by default
+                long lSecondsPerUnit = 1;//Seconds selected by default
                 if (cboDuration.SelectedIndex == 1)//Minutes Selected
-                    nDuration = 60;
+                    lSecondsPerUnit = 60;
                 else if (cboDuration.SelectedIndex == 2)//Hours Selected
-                    nDuration = 3600;
+                    lSecondsPerUnit = 3600;
                 // The multiplier turns the chosen unit into seconds. For example, 5 with Hours
                 // gives 5 * 3600 = 18000.
-                monkeyTest.setValues(txtMnkTestClassId.Text, Convert.ToInt64(txtMnkTestDuration.Text) * nDuration);
+                monkeyTest.setValues(txtMnkTestClassId.Text, Convert.ToInt64(txtMnkTestDuration.Text) * lSecondsPerUnit);
             }
             return monkeyTest;
         }
