@@ -174,7 +174,7 @@ namespace Target2Stress
             List<string> targets = new List<string>();
             try
             {
-                IntPtr ptr = (System.IntPtr)0;
+                IntPtr ptr = IntPtr.Zero;
                 uint numTargets = 0;
                 
 		        targetsWithCALId.Clear();
@@ -197,14 +197,13 @@ namespace Target2Stress
                     {
                         // By setting the length to 0, the library will set the length to the required length
                         uint requiredLength = 0;
-                        ptr = (System.IntPtr)0;
+                        ptr = IntPtr.Zero;
                         // Same two-call pattern: a null buffer with length 0 returns the needed
                         // length in requiredLength, which sizes the name buffer.
                         CalFunctions.GetTargetName((uint)ids[i], ptr, ref requiredLength);
                         // Create a character array with the correct size
                         char[] name = new char[requiredLength];
                         // Create a pointer to unmanaged memory with the correct size
-                        length = 0;
                         // Marshal.SizeOf on a char gives its unmanaged size, so the buffer holds
                         // one byte per character and the copy below reads it byte by byte.
                         length = Marshal.SizeOf(name[0]) * name.Length;
@@ -223,12 +222,11 @@ namespace Target2Stress
 
                         // By setting the length to 0, the library will set the length to the required length
                         requiredLength = 0;
-                        ptr = (IntPtr)0;
+                        ptr = IntPtr.Zero;
                         CalFunctions.GetTargetUniqueIdentifier((uint)ids[i], ptr, ref requiredLength);
                         // Create a character array with the correct size
                         char[] id = new char[requiredLength];
                         // Create a pointer to unmanaged memory with the correct size
-                        length = 0;
                         length = Marshal.SizeOf(id[0]) * id.Length;
                         ptr = Marshal.AllocHGlobal(length);
                         // Retrieve the unique identifier
@@ -544,7 +542,6 @@ namespace Target2Stress
                         //Start CPU Stress if selected
                         if (stressCPU != null)
                         {
-                            retCode = 0;
                             retCode = CalFunctions.StopApplet(nCALID, nArrClassIds[1]);
                             configXml = stressCPU.getStressCPUPercentage().ToString();
                             retCode = CalFunctions.StartApplet(nCALID, nArrClassIds[1], configXml, 0/*Deploy Args = 0*/ );
@@ -557,7 +554,6 @@ namespace Target2Stress
                         //Start File Stress if selected
                         if (stressFS != null)
                         {
-                            retCode = 0;
                             retCode = CalFunctions.StopApplet(nCALID, nArrClassIds[2]);
                             // Sizes are entered in MB and sent in bytes for the simulated size.
                             // For example, 2 MB becomes 2097152.
@@ -572,7 +568,6 @@ namespace Target2Stress
                         //Start Heap Stress if selected
                         if (stressHeap != null)
                         {
-                            retCode = 0;
                             retCode = CalFunctions.StopApplet(nCALID, nArrClassIds[3]);
                             //HA File
                             if (stressHeap.getFileNameLength() > 0)
@@ -596,7 +591,6 @@ namespace Target2Stress
                         //<operationType> <applicationClsid> <duration> <useRandomButtonStart>
                         if (monkeyTest != null)
                         {
-                            retCode = 0;
                             retCode = CalFunctions.StopApplet(nCALID, nArrClassIds[0]);
                             // The duration is held in seconds and sent in milliseconds. For
                             // example, 2 minutes is 120 s, which is sent as 120000.
